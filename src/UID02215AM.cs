@@ -114,6 +114,7 @@ namespace Ixlelin.UserPanel
                 objRetrieveEntity.Top = 1;
 
                 objCondition = objRetrieveEntity.NewCondition();
+                objCondition.Equals("ACCESS_RT_CODE", _Entity.ACCESS_RT_CODE);
 
                 _DataPermission.TABLE_NAME = "ZNRTCDTM";
                 _DataPermission.AccessCondition(objCondition);
