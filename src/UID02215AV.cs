@@ -416,12 +416,12 @@ namespace Ixlelin.UserPanel
 					Date_Box = new WebDateBox();
 					XCDF = Date_Box;
 				}
-				else if (ZZRow.getValue("CDF_CODE") == "L")
+				else if (ZZRow.getValue("CDF_TP_CODE") == "L")
 				{
 					Boolean_Box = new WebCheckBox();
 					XCDF = Boolean_Box;
 				}
-				else if (ZZRow.getValue("CDF_CODE") == "N")
+				else if (ZZRow.getValue("CDF_TP_CODE") == "N")
 				{
 					Float_Box = new WebFloatBox();
 					XCDF = Float_Box;
