@@ -81,10 +81,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"]  = "ACCESS_RT_CODE";
 
 					_UID02215AV.ZZPanels["UID02215A","lookup" ]     = _UID02215AV.ZZLookup;  
-					// The saved "column" here is the lookup text itself, not "ACCESS_RT_CODE", so
-					// a later ACTIVETAB restores ZZWebOption as the search text rather than a
-					// column name.
-					_UID02215AV.ZZPanels["UID02215A","column" ]     = _UID02215AV.ZZLookup;
+					_UID02215AV.ZZPanels["UID02215A","column" ]     = "ACCESS_RT_CODE";
 				}
 			}
 			else if(cDefined_Code == "PICKUP")
