@@ -99,9 +99,17 @@ namespace Dot.StreamObject
 
 		public bool Writeable { get; set; }
 
+		// Read once: outside a web server, System.Web's configuration can't be read while a request
+		// is current, as in the tests.
+		private static Dictionary<string, string> _ConnectionStrings = new Dictionary<string, string>();
+
 		public StreamContext(string dbName)
 		{
-			_ConnectionString = ConfigurationManager.ConnectionStrings[dbName].ConnectionString;
+			lock (_ConnectionStrings)
+			{
+				if (!_ConnectionStrings.ContainsKey(dbName)) _ConnectionStrings[dbName] = ConfigurationManager.ConnectionStrings[dbName].ConnectionString;
+				_ConnectionString = _ConnectionStrings[dbName];
+			}
 		}
 
 		internal static string Column(string name)

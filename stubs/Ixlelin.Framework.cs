@@ -198,10 +198,13 @@ namespace Ixlelin.Framework
 			return HttpContext.Current.Request[name] ?? "";
 		}
 
-		// The name of the connection string, from appSettings DbName.
+		private static string _DbName;
+
+		// The name of the connection string, from appSettings DbName; read once, as StreamContext
+		// reads its connection strings.
 		public static string DbName()
 		{
-			return ConfigurationManager.AppSettings["DbName"];
+			return _DbName ?? (_DbName = ConfigurationManager.AppSettings["DbName"]);
 		}
 	}
 
