@@ -198,12 +198,19 @@ namespace Dot.StreamObject
 			}
 		}
 
+		private Dictionary<string, List<string>> _Keys = new Dictionary<string, List<string>>();
+
+		// The table's primary key columns, read from the schema once per context.
 		internal List<string> Keys(string table)
 		{
-			return Query("PRAGMA table_info(" + Column(table) + ")", new object[0])
-				.Where(r => Convert.ToInt64(r["pk"]) > 0)
-				.OrderBy(r => Convert.ToInt64(r["pk"]))
-				.Select(r => (string)r["name"]).ToList();
+			if (!_Keys.ContainsKey(table))
+			{
+				_Keys[table] = Query("PRAGMA table_info(" + Column(table) + ")", new object[0])
+					.Where(r => Convert.ToInt64(r["pk"]) > 0)
+					.OrderBy(r => Convert.ToInt64(r["pk"]))
+					.Select(r => (string)r["name"]).ToList();
+			}
+			return _Keys[table];
 		}
 
 		public void Commit()

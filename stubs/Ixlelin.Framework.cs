@@ -104,13 +104,11 @@ namespace Ixlelin.Framework.Business
 
 	public class ZZCOLUMN : BLogic
 	{
-		private Dictionary<string, List<string>> _Keys = new Dictionary<string, List<string>>();
 		public bool PK_COLUMN_BIT;
 
 		public void getDefault(string table, string column)
 		{
-			if (!_Keys.ContainsKey(table)) _Keys[table] = Trans.Keys(table);
-			PK_COLUMN_BIT = _Keys[table].Contains(column);
+			PK_COLUMN_BIT = Trans.Keys(table).Contains(column);
 		}
 	}
 }
