@@ -294,13 +294,15 @@ namespace Ixlelin.UserPanel
 			}
 			catch (Exception ex)
 			{
+				_UID02215AV.Exceptions.Add(new LogisticException("UID02215A", "SystemError", ex.Message));
 				ZZTrace.Error(ZFILE_NAME, ex);
 				try
 				{
 					Trans.RollBack();
 				}
-				catch (Exception)
+				catch (Exception ex2)
 				{
+					ZZTrace.Error(ZFILE_NAME, ex2);
 				}
 			}
 

@@ -87,6 +87,8 @@ namespace UID02215A.Tests
 			string html = Page(Post + "ZZEventArgs=RETRIEVE:PICKUP&ZZEventStatus=VIEW&ZZEventOpts=" + HttpUtility.UrlEncode(pk));
 			Assert.Equal("MANAGER", Value(html, "Txt_PNMSGTM_ACCESS_RT_CODE"));
 			Assert.Contains("<tr class=\"pointer\"><td><button type=\"submit\" formaction=\"?ZZEventArgs=RETRIEVE:PICKUP&amp;ZZEventStatus=VIEW&amp;ZZEventOpts=" + HttpUtility.UrlEncode(pk), html);
+			// A failure that is not a LogisticException is shown, not passed over.
+			Assert.Contains("<li>UID02215A, SystemError, ", Page(Post + "ZZEventArgs=RETRIEVE:PICKUP&ZZEventStatus=VIEW&ZZEventOpts=%25%25"));
 		}
 
 		[Fact]
