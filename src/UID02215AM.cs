@@ -324,7 +324,7 @@ namespace Ixlelin.UserPanel
 
             EntityRows.CommandText = oZZQLite.SQLStatement;
 
-            EntityRows.Top = 10;
+            EntityRows.Top = objEventArgs.Top + 1;
             EntityRows.Open();
 
             Wxf oWxf = new Wxf();

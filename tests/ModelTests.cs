@@ -124,6 +124,7 @@ namespace UID02215A.Tests
 		[Fact]
 		public void Search_lists_the_filtered_rows_with_their_keys()
 		{
+			Sql("WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 14) INSERT INTO PNMSGTM (UID_CODE, ACCESS_RT_CODE, PN_TP_CODE) SELECT 'UID01001A', 'R' || i, 'WARN' FROM n");
 			XEventArgs args = new XEventArgs();
 			args.Top = 10;
 			args.Data["T1"] = "PNMSGTM.PN_TP_CODE";
@@ -131,6 +132,10 @@ namespace UID02215A.Tests
 			UID02215AE found = Model().Search(args, new UID02215AE());
 			Assert.Equal(new[] { "UID01001A ADMIN", "UID01002A CLERK" }, found.Wxf.Rows.Select(r => r["UID_CODE"] + " " + r["ACCESS_RT_CODE"]));
 			Assert.Equal(Entity("CLERK", "", "UID01002A").PK_DATA, found.Wxf.Rows[1]["PK_DATA"]);
+			// More rows than ten come back when the caller asks for them.
+			args.Top = 20;
+			args.Data["V1"] = "WARN";
+			Assert.Equal(15, Model().Search(args, new UID02215AE()).Wxf.Rows.Count);
 		}
 	}
 }
