@@ -620,6 +620,8 @@ namespace Ixlelin.UserPanel
 
 
 			oWindow.AddToolBar(objWebBTNS);
+			oWindow.AddToolBar(objZZFunsBTNS.XWebBTNS);
+			oWindow.AddToolBar(objZZPrintBTNS.XWebBTNS);
 
 			#endregion
 			// The stage caption shows the current view stage, not a value taken from the entity.

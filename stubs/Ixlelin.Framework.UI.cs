@@ -257,12 +257,14 @@ namespace Ixlelin.Framework.UI
 		}
 	}
 
+	// Plain stand-in: the function and print button definitions are not here, so its set stays empty.
 	public class ZZBTNS : BLogic
 	{
 		public string BTNS_CODE = "";
 		public string BTN_CLASS_CODE = "";
 		public string DATA_STATUS_CODE = "";
 		public string VIEW_STAGEU_CODE = "";
+		public WebBTNS XWebBTNS = new WebBTNS();
 
 		public void Process() { }
 	}
