@@ -324,7 +324,6 @@ namespace Ixlelin.UserPanel
 
 			// System variables
 			this.DbName   = _UID02215AV.DbName;
-			this.DbName   = _UID02215AV.DbName;
 			this.ZZEventArgs = _UID02215AV.ZZEventArgs;
 			this.ZZVIEW_STATUS_CODE = _UID02215AV.ZZVIEW_STATUS_CODE;
 
