@@ -404,32 +404,24 @@ namespace Ixlelin.UserPanel
 			// Process must run before ZZCDFS is read. Each custom field row becomes one control,
 			// chosen from the row's type values, and falls back to a text box.
 			objZZCDF.Process();
-			WebCheckBox Boolean_Box;
-			WebFloatBox Float_Box;
-			WebTextBox Text_Box;
-			WebDateBox Date_Box;
 			AComponent XCDF;
 			foreach (VContexts ZZRow in objZZCDF.ZZCDFS)
 			{
 				if (ZZRow.getValue("CDF_TP_CODE") == "D")
 				{
-					Date_Box = new WebDateBox();
-					XCDF = Date_Box;
+					XCDF = new WebDateBox();
 				}
 				else if (ZZRow.getValue("CDF_TP_CODE") == "L")
 				{
-					Boolean_Box = new WebCheckBox();
-					XCDF = Boolean_Box;
+					XCDF = new WebCheckBox();
 				}
 				else if (ZZRow.getValue("CDF_TP_CODE") == "N")
 				{
-					Float_Box = new WebFloatBox();
-					XCDF = Float_Box;
+					XCDF = new WebFloatBox();
 				}
 				else
 				{
-					Text_Box = new WebTextBox();
-					XCDF = Text_Box;
+					XCDF = new WebTextBox();
 				}
 
 				// Control names are "Txt_CDF_" plus the field code. A row with code AMT gives
