@@ -40,7 +40,7 @@ namespace Ixlelin.UserPanel
 			// Load entity from database
 			_XEventArgs.UDEF_CODE = cDefined_Code;
 			UID02215AE Entity = _UID02215AV.Entity;
-			string XEventDetail;
+			string AnyColumn;
 			Spliter zSpliter; 
 			
 			if (cDefined_Code == "LOOKUP")
@@ -61,13 +61,13 @@ namespace Ixlelin.UserPanel
                         // The any-column search sends a list of qualified columns, each led by
                         // ';', e.g. ";PNMSGTM.UID_CODE;PNMSGTM.ACCESS_RT_CODE;PNMSGTM.PN_TP_CODE",
                         // so the first item is empty.
-                        XEventDetail = "";
-                        XEventDetail += ";PNMSGTM.UID_CODE";
-                        XEventDetail += ";PNMSGTM.ACCESS_RT_CODE";
-                        XEventDetail += ";PNMSGTM.PN_TP_CODE";
+                        AnyColumn = "";
+                        AnyColumn += ";PNMSGTM.UID_CODE";
+                        AnyColumn += ";PNMSGTM.ACCESS_RT_CODE";
+                        AnyColumn += ";PNMSGTM.PN_TP_CODE";
 
                         _XEventArgs.Data["LOOKUP_DATA"] = _UID02215AV.ZZLookup;
-                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = XEventDetail;
+                        _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = AnyColumn;
 
                         _UID02215AV.ZZPanels["UID02215A","lookup" ]     = _UID02215AV.ZZLookup;  
                         // The marker is stored instead of the column list, so ACTIVETAB restores
