@@ -21,8 +21,8 @@ namespace Ixlelin.UserPanel
         private ZZDefault objDefault = new ZZDefault();
 
         private CriteriaRetrieve objRetrieveEntity;
-        private List<Dot.StreamObject.EntityObject> objEntityContainer;
-        private Dot.StreamObject.Condition objCondition;
+        private List<EntityObject> objEntityContainer;
+        private Condition objCondition;
 
         //Initialize
         private ZZDataPermission _DataPermission = new ZZDataPermission();
