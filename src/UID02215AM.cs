@@ -197,7 +197,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "ZUPRGHDM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("ZUPRGHDM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "ZUPRGHDM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -229,7 +229,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "ZNRTCDTM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("ZNRTCDTM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "ZNRTCDTM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -260,7 +260,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "PNTPCDM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("PNTPCDM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "PNTPCDM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -578,7 +578,7 @@ namespace Ixlelin.UserPanel
                             _DataPermission.TABLE_NAME = "ZUPRGHDM";
                             _DataPermission.AccessCondition(objCondition);
                             objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                            ZZTrace.Debug(ZFILE_NAME, ("ZUPRGHDM" + objEntityContainer.Count));
+                            ZZTrace.Debug(ZFILE_NAME, "ZUPRGHDM" + objEntityContainer.Count);
 
                             if (objEntityContainer.Count > 0)
                             {
@@ -610,7 +610,7 @@ namespace Ixlelin.UserPanel
                             _DataPermission.TABLE_NAME = "ZNRTCDTM";
                             _DataPermission.AccessCondition(objCondition);
                             objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                            ZZTrace.Debug(ZFILE_NAME, ("ZNRTCDTM" + objEntityContainer.Count));
+                            ZZTrace.Debug(ZFILE_NAME, "ZNRTCDTM" + objEntityContainer.Count);
 
                             if (objEntityContainer.Count > 0)
                             {
@@ -642,7 +642,7 @@ namespace Ixlelin.UserPanel
                             _DataPermission.TABLE_NAME = "PNTPCDM";
                             _DataPermission.AccessCondition(objCondition);
                             objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                            ZZTrace.Debug(ZFILE_NAME, ("PNTPCDM" + objEntityContainer.Count));
+                            ZZTrace.Debug(ZFILE_NAME, "PNTPCDM" + objEntityContainer.Count);
 
                             if (objEntityContainer.Count > 0)
                             {
@@ -749,7 +749,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "ZUPRGHDM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("ZUPRGHDM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "ZUPRGHDM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -781,7 +781,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "ZNRTCDTM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("ZNRTCDTM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "ZNRTCDTM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -813,7 +813,7 @@ namespace Ixlelin.UserPanel
                 _DataPermission.TABLE_NAME = "PNTPCDM";
                 _DataPermission.AccessCondition(objCondition);
                 objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                ZZTrace.Debug(ZFILE_NAME, ("PNTPCDM" + objEntityContainer.Count));
+                ZZTrace.Debug(ZFILE_NAME, "PNTPCDM" + objEntityContainer.Count);
 
                 if (objEntityContainer.Count > 0)
                 {
@@ -899,7 +899,7 @@ namespace Ixlelin.UserPanel
                         _DataPermission.TABLE_NAME = "ZUPRGHDM";
                         _DataPermission.AccessCondition(objCondition);
                         objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                        ZZTrace.Debug(ZFILE_NAME, ("ZUPRGHDM" + objEntityContainer.Count));
+                        ZZTrace.Debug(ZFILE_NAME, "ZUPRGHDM" + objEntityContainer.Count);
 
                         if (objEntityContainer.Count > 0)
                         {
@@ -931,7 +931,7 @@ namespace Ixlelin.UserPanel
                         _DataPermission.TABLE_NAME = "ZNRTCDTM";
                         _DataPermission.AccessCondition(objCondition);
                         objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                        ZZTrace.Debug(ZFILE_NAME, ("ZNRTCDTM" + objEntityContainer.Count));
+                        ZZTrace.Debug(ZFILE_NAME, "ZNRTCDTM" + objEntityContainer.Count);
 
                         if (objEntityContainer.Count > 0)
                         {
@@ -963,7 +963,7 @@ namespace Ixlelin.UserPanel
                         _DataPermission.TABLE_NAME = "PNTPCDM";
                         _DataPermission.AccessCondition(objCondition);
                         objEntityContainer = Trans.RetrieveEntitys(objRetrieveEntity);
-                        ZZTrace.Debug(ZFILE_NAME, ("PNTPCDM" + objEntityContainer.Count));
+                        ZZTrace.Debug(ZFILE_NAME, "PNTPCDM" + objEntityContainer.Count);
 
                         if (objEntityContainer.Count > 0)
                         {
